@@ -16,7 +16,7 @@ namespace Model.Admin.Order
         public DataTable lisorder()
         {
 
-            return Model.Common.DataAccess.GetData(null, null, "GetAllOrder");
+            return Model.Common.DataAccess.GetData(null, null, "GetAllOrders");
         }
         public void FillListView(ListView list, DataTable dt)
         {
