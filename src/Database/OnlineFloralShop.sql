@@ -3,56 +3,56 @@
 
 CREATE TABLE Categories (
     CategoryId INT AUTO_INCREMENT PRIMARY KEY,
-    Name NVARCHAR(100) NOT NULL
+    Name VARCHAR(100) NOT NULL
 );
 
 CREATE TABLE Products (
     ProductId INT AUTO_INCREMENT PRIMARY KEY,
     CategoryId INT NOT NULL REFERENCES Categories (CategoryId),
-    Name NVARCHAR(100) NOT NULL,
+    Name VARCHAR(100) NOT NULL,
     Price DECIMAL(10, 2) NOT NULL,
-    Description NVARCHAR(1000)
+    Description VARCHAR(1000)
 );
 
 CREATE TABLE Reviews (
     ReviewId INT AUTO_INCREMENT PRIMARY KEY,
     ProductId INT NOT NULL REFERENCES Products (ProductId),
-    Author NVARCHAR(100) NOT NULL,
-    Email NVARCHAR(100),
-    Content NVARCHAR(2000) NOT NULL,
+    Author VARCHAR(100) NOT NULL,
+    Email VARCHAR(100),
+    Content VARCHAR(2000) NOT NULL,
     Date DATETIME NOT NULL DEFAULT NOW()
 );
 
 CREATE TABLE Locations (
     LocationId INT AUTO_INCREMENT PRIMARY KEY,
-    Name NVARCHAR(100) NOT NULL
+    Name VARCHAR(100) NOT NULL
 );
 
 CREATE TABLE Messages (
     MessageId INT AUTO_INCREMENT PRIMARY KEY,
     CategoryId INT NOT NULL REFERENCES Categories (CategoryId),
-    Content NVARCHAR(500) NOT NULL
+    Content VARCHAR(500) NOT NULL
 );
 
 CREATE TABLE Customers (
-    UserId NVARCHAR(36) PRIMARY KEY,
-    UserName NVARCHAR(50) NOT NULL UNIQUE,
-    Email NVARCHAR(100),
+    UserId VARCHAR(36) PRIMARY KEY,
+    UserName VARCHAR(50) NOT NULL UNIQUE,
+    Email VARCHAR(100),
     IsApproved BOOLEAN NOT NULL
 );
 
 CREATE TABLE Orders (
     OrderId INT AUTO_INCREMENT PRIMARY KEY,
-    UserName NVARCHAR(50) NOT NULL,
+    UserName VARCHAR(50) NOT NULL,
     Time DATETIME NOT NULL,
-    Name NVARCHAR(100) NOT NULL,
-    Address NVARCHAR(200) NOT NULL,
+    Name VARCHAR(100) NOT NULL,
+    Address VARCHAR(200) NOT NULL,
     LocationId INT NOT NULL,
-    Email NVARCHAR(100),
-    Sex NVARCHAR(10),
-    Phone NVARCHAR(20),
-    MessageContent NVARCHAR(500),
-    CardNumber NVARCHAR(30)
+    Email VARCHAR(100),
+    Sex VARCHAR(10),
+    Phone VARCHAR(20),
+    MessageContent VARCHAR(500),
+    CardNumber VARCHAR(30)
 );
 
 CREATE TABLE OrderDetails (
@@ -71,10 +71,10 @@ CREATE PROCEDURE GetAllCategories()
 CREATE PROCEDURE GetCategoriesByCategoryId(pCategoryId INT)
     SELECT * FROM Categories WHERE CategoryId = pCategoryId //
 
-CREATE PROCEDURE GetAllProducts(pOrderBy NVARCHAR(20))
+CREATE PROCEDURE GetAllProducts(pOrderBy VARCHAR(20))
     SELECT * FROM Products
     ORDER BY CASE pOrderBy WHEN 'Name' THEN Name END, CASE pOrderBy WHEN 'Price' THEN Price END, ProductId //
-CREATE PROCEDURE GetProductByCategoryId(pCategoryId INT, pOrderBy NVARCHAR(20), pPageIndex INT, pPageSize INT)
+CREATE PROCEDURE GetProductByCategoryId(pCategoryId INT, pOrderBy VARCHAR(20), pPageIndex INT, pPageSize INT)
 BEGIN
     DECLARE vSkip INT DEFAULT (pPageIndex - 1) * pPageSize;
     SELECT * FROM Products WHERE CategoryId = pCategoryId
@@ -97,7 +97,7 @@ BEGIN
 END //
 CREATE PROCEDURE GetCountReviewByProductId(pProductId INT)
     SELECT COUNT(*) AS Total FROM Reviews WHERE ProductId = pProductId //
-CREATE PROCEDURE AddReview(pProductId INT, pAuthor NVARCHAR(100), pEmail NVARCHAR(100), pContent NVARCHAR(2000))
+CREATE PROCEDURE AddReview(pProductId INT, pAuthor VARCHAR(100), pEmail VARCHAR(100), pContent VARCHAR(2000))
     INSERT INTO Reviews (ProductId, Author, Email, Content) VALUES (pProductId, pAuthor, pEmail, pContent) //
 
 CREATE PROCEDURE GetProductsBestSell()
@@ -115,31 +115,31 @@ CREATE PROCEDURE GetMessageByMessageId(pMessageId INT)
 CREATE PROCEDURE GetMessagesCategoryId(pCategoryId INT)
     SELECT * FROM Messages WHERE CategoryId = pCategoryId ORDER BY MessageId //
 
-CREATE PROCEDURE InsertNewOrder(pUsername NVARCHAR(50), pTime DATETIME, pName NVARCHAR(100), pAddress NVARCHAR(200),
-    pLocationId INT, pEmail NVARCHAR(100), pSex NVARCHAR(10), pPhone NVARCHAR(20), pMessageContent NVARCHAR(500),
-    pCardNumber NVARCHAR(30))
+CREATE PROCEDURE InsertNewOrder(pUsername VARCHAR(50), pTime DATETIME, pName VARCHAR(100), pAddress VARCHAR(200),
+    pLocationId INT, pEmail VARCHAR(100), pSex VARCHAR(10), pPhone VARCHAR(20), pMessageContent VARCHAR(500),
+    pCardNumber VARCHAR(30))
     INSERT INTO Orders (UserName, Time, Name, Address, LocationId, Email, Sex, Phone, MessageContent, CardNumber)
     VALUES (pUsername, pTime, pName, pAddress, pLocationId, pEmail, pSex, pPhone, pMessageContent, pCardNumber) //
 CREATE PROCEDURE InsertOrderDetails(pOrderId INT, pProductId INT, pQuantity INT, pPrice DECIMAL(10, 2))
     INSERT INTO OrderDetails (OrderId, ProductId, Quantity, Price) VALUES (pOrderId, pProductId, pQuantity, pPrice) //
-CREATE PROCEDURE GetOrderIdLastestByUserName(pUsername NVARCHAR(50))
+CREATE PROCEDURE GetOrderIdLastestByUserName(pUsername VARCHAR(50))
     SELECT OrderId FROM Orders WHERE UserName = pUsername ORDER BY OrderId DESC LIMIT 1 //
 
 -- Admin
 CREATE PROCEDURE GetAllCustomers()
     SELECT * FROM Customers ORDER BY UserName //
-CREATE PROCEDURE searchCusByName(pName NVARCHAR(50))
+CREATE PROCEDURE searchCusByName(pName VARCHAR(50))
     SELECT * FROM Customers WHERE UserName LIKE CONCAT('%', pName, '%') ORDER BY UserName //
-CREATE PROCEDURE Updateuser(pUserId NVARCHAR(36), pIsAproved BOOLEAN)
+CREATE PROCEDURE Updateuser(pUserId VARCHAR(36), pIsAproved BOOLEAN)
     UPDATE Customers SET IsApproved = pIsAproved WHERE UserId = pUserId //
 
 CREATE PROCEDURE GetAllOrders()
     SELECT * FROM Orders ORDER BY OrderId //
 CREATE PROCEDURE selectOrder_By_OrderId(pOrderId INT)
     SELECT * FROM Orders WHERE OrderId = pOrderId //
-CREATE PROCEDURE SearchOrderByCusName(pName NVARCHAR(50))
+CREATE PROCEDURE SearchOrderByCusName(pName VARCHAR(50))
     SELECT * FROM Orders WHERE UserName LIKE CONCAT('%', pName, '%') ORDER BY OrderId //
-CREATE PROCEDURE getOrderOfCus(pUserName NVARCHAR(50))
+CREATE PROCEDURE getOrderOfCus(pUserName VARCHAR(50))
     SELECT * FROM Orders WHERE UserName = pUserName ORDER BY OrderId //
 CREATE PROCEDURE GetProductInOrder(pOrderId INT)
     SELECT p.Name, d.Quantity, d.Price FROM OrderDetails d JOIN Products p ON p.ProductId = d.ProductId

@@ -1,0 +1,16 @@
+using System.Linq;
+using Model.Catalog;
+using Xunit;
+
+public class CategoryTests
+{
+    [Fact]
+    public void BrowseCategories()
+    {
+        var names = Category.GetAllCategories().Rows.Cast<System.Data.DataRow>().Select(r => (string)r["Name"]);
+        Assert.Equal(new[] { "Roses", "Tulips", "Orchids" }, names);
+
+        var tulips = Category.GetCategoriesByCategoryId("2");
+        Assert.Equal("Tulips", Assert.Single(tulips.Rows.Cast<System.Data.DataRow>())["Name"]);
+    }
+}
