@@ -11,18 +11,16 @@ using Xunit;
 
 public class AdminTests
 {
-    static string[] Column(DataTable table, string name) => table.Rows.Cast<DataRow>().Select(r => r[name].ToString()).ToArray();
-
     const string Binh = "6f1c2a10-0000-4000-8000-000000000002";
     readonly Model.Admin.Customer.Customer customers = new Model.Admin.Customer.Customer();
 
     [Fact]
     public void FindCustomers()
     {
-        Assert.Equal(new[] { "anna", "binh", "chris" }, Column(customers.lisCus(), "UserName"));
-        Assert.Equal(new[] { "anna", "binh", "chris" }, Column(DataAccess.GetAllCustomers(), "UserName"));
-        Assert.Equal(new[] { "chris" }, Column(customers.SearchCusByName("hri"), "UserName"));
-        Assert.Equal(new[] { "chris" }, Column(customers.SearhCusByfilter("SELECT * FROM Customers WHERE IsApproved = 0"), "UserName"));
+        Assert.Equal(new[] { "anna", "binh", "chris" }, customers.lisCus().Column<string>("UserName"));
+        Assert.Equal(new[] { "anna", "binh", "chris" }, DataAccess.GetAllCustomers().Column<string>("UserName"));
+        Assert.Equal(new[] { "chris" }, customers.SearchCusByName("hri").Column<string>("UserName"));
+        Assert.Equal(new[] { "chris" }, customers.SearhCusByfilter("SELECT * FROM Customers WHERE IsApproved = 0").Column<string>("UserName"));
     }
 
     [Fact]
@@ -39,17 +37,16 @@ public class AdminTests
     public void FindOrders()
     {
         string tag = Guid.NewGuid().ToString("N");
-        string first = Orders.Place("rose-" + tag, (1, 1)).ToString(), second = Orders.Place("lily-" + tag, (2, 1)).ToString(),
-            third = Orders.Place("lily-" + tag, (3, 1)).ToString();
+        int first = Orders.Place("rose-" + tag, (1, 1)), second = Orders.Place("lily-" + tag, (2, 1)), third = Orders.Place("lily-" + tag, (3, 1));
         var orders = new Order();
 
-        Assert.Contains(first, Column(orders.lisorder(), "OrderId"));
-        Assert.Contains(second, Column(DataAccess.GetAllOrders(), "OrderId"));
-        Assert.Equal(new[] { "rose-" + tag }, Column(orders.selectById(first), "UserName"));
-        Assert.Equal(new[] { first, second, third }, Column(orders.searchOrderByCusName(tag), "OrderId"));
-        Assert.Equal(new[] { second, third }, Column(orders.getOrderOfCus("lily-" + tag), "OrderId"));
+        Assert.Contains(first, orders.lisorder().Column<int>("OrderId"));
+        Assert.Contains(second, DataAccess.GetAllOrders().Column<int>("OrderId"));
+        Assert.Equal(new[] { "rose-" + tag }, orders.selectById(first.ToString()).Column<string>("UserName"));
+        Assert.Equal(new[] { first, second, third }, orders.searchOrderByCusName(tag).Column<int>("OrderId"));
+        Assert.Equal(new[] { second, third }, orders.getOrderOfCus("lily-" + tag).Column<int>("OrderId"));
         Assert.Equal(new[] { first },
-            Column(orders.SearhOrderByfilter("SELECT * FROM Orders WHERE UserName = 'rose-" + tag + "'"), "OrderId"));
+            orders.SearhOrderByfilter("SELECT * FROM Orders WHERE UserName = 'rose-" + tag + "'").Column<int>("OrderId"));
         Assert.Throws<SqlException>(() => orders.SearhOrderByfilter("SELECT * FROM NoSuchTable"));
     }
 
@@ -58,9 +55,9 @@ public class AdminTests
     {
         int orderId = Orders.Place("guest-" + Guid.NewGuid(), (1, 2), (4, 3));
         var lines = new Order().getProductOfOrder(orderId.ToString());
-        Assert.Equal(new[] { "Red Rose Bouquet", "Yellow Tulips" }, Column(lines, "Name"));
-        Assert.Equal(new[] { "2", "3" }, Column(lines, "Quantity"));
-        Assert.Equal(new[] { 45.50m, 29.90m }, lines.Rows.Cast<DataRow>().Select(r => (decimal)r["Price"]));
+        Assert.Equal(new[] { "Red Rose Bouquet", "Yellow Tulips" }, lines.Column<string>("Name"));
+        Assert.Equal(new[] { 2, 3 }, lines.Column<int>("Quantity"));
+        Assert.Equal(new[] { 45.50m, 29.90m }, lines.Column<decimal>("Price"));
     }
 
     static string Render(Action<ListView> fill)

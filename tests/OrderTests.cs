@@ -19,7 +19,7 @@ public class OrderTests
         Assert.Equal(4, Order.GetAllMessages().Rows.Count);
         Assert.Equal("Congratulations!", Assert.Single(Order.GetMessageByMessageId("3").Rows.Cast<DataRow>())["Content"]);
         Assert.Equal(new[] { "Happy birthday!", "With all my love" },
-            Order.GetMessagesByCategoryId("1").Rows.Cast<DataRow>().Select(r => r["Content"]));
+            Order.GetMessagesByCategoryId("1").Column<string>("Content"));
     }
 
     [Fact]
@@ -50,4 +50,9 @@ static class Orders
         }
         return orderId;
     }
+}
+
+static class Table
+{
+    public static T[] Column<T>(this DataTable table, string name) => table.Rows.Cast<DataRow>().Select(r => (T)r[name]).ToArray();
 }

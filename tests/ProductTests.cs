@@ -6,20 +6,18 @@ using Xunit;
 
 public class ProductTests
 {
-    static T[] Column<T>(DataTable table, string name) => table.Rows.Cast<DataRow>().Select(r => (T)r[name]).ToArray();
-
     [Fact]
     public void ListProductsSorted()
     {
-        var names = Column<string>(Product.GetAllProducts("Name"), "Name");
+        var names = Product.GetAllProducts("Name").Column<string>("Name");
         Assert.Equal(6, names.Length);
         Assert.Equal(names.OrderBy(n => n, StringComparer.OrdinalIgnoreCase), names);
 
-        var prices = Column<decimal>(Product.GetAllProducts("Price"), "Price");
+        var prices = Product.GetAllProducts("Price").Column<decimal>("Price");
         Assert.Equal(prices.OrderBy(p => p), prices);
         Assert.Equal(29.90m, prices[0]);
 
-        Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, Column<int>(Product.GetAllProducts("Colour"), "ProductId"));
+        Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, Product.GetAllProducts("Colour").Column<int>("ProductId"));
     }
 
     [Fact]
@@ -29,7 +27,7 @@ public class ProductTests
         Assert.Equal("Red Rose Bouquet", Assert.Single(second.Rows.Cast<DataRow>())["Name"]);
         Assert.Equal(3L, Product.GetCountProductsByCategoryId("1").Rows[0][0]);
 
-        Assert.Equal(new[] { "White Rose Basket" }, Column<string>(Product.GetProductByCategoryId("1", "Price", 2, 2), "Name"));
+        Assert.Equal(new[] { "White Rose Basket" }, Product.GetProductByCategoryId("1", "Price", 2, 2).Column<string>("Name"));
     }
 
     [Fact]
@@ -39,7 +37,7 @@ public class ProductTests
         Assert.Equal("Yellow Tulips", detail["Name"]);
         Assert.Equal(29.90m, detail["Price"]);
 
-        Assert.Equal(new[] { 5 }, Column<int>(Product.GetProductsRelate("4"), "ProductId"));
+        Assert.Equal(new[] { 5 }, Product.GetProductsRelate("4").Column<int>("ProductId"));
     }
 
     [Fact]

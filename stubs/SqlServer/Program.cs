@@ -36,8 +36,11 @@ void Serve(TcpClient client)
                 db.Open();
                 reply.LoginAck();
             }
-            else if (type == 0x01)
-                reply.Run(() => new MySqlCommand(Encoding.Unicode.GetString(message, Tds.Int(message, 0), message.Length - Tds.Int(message, 0)), db), false);
+            else if (type == 0x01)    // SQL batch: its text follows ALL_HEADERS
+            {
+                int at = Tds.Int(message, 0);
+                reply.Run(() => new MySqlCommand(Encoding.Unicode.GetString(message, at, message.Length - at), db), false);
+            }
             else if (type == 0x03)
                 reply.Run(() => Tds.Call(message, db), true);
             reply.Send(stream);
