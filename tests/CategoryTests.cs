@@ -8,8 +8,7 @@ public class CategoryTests
     [Fact]
     public void BrowseCategories()
     {
-        var names = Category.GetAllCategories().Rows.Cast<DataRow>().Select(r => (string)r["Name"]);
-        Assert.Equal(new[] { "Roses", "Tulips", "Orchids" }, names);
+        Assert.Equal(new[] { "Roses", "Tulips", "Orchids" }, Category.GetAllCategories().Column<string>("Name"));
 
         var tulips = Category.GetCategoriesByCategoryId("2");
         Assert.Equal("Tulips", Assert.Single(tulips.Rows.Cast<DataRow>())["Name"]);

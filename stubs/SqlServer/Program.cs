@@ -171,14 +171,14 @@ class Tds
             do
             {
                 if (reader.FieldCount == 0) continue;
-                var columns = reader.GetColumnSchema().Select(c => (Type: c.DataType, Scale: c.NumericScale ?? 0)).ToArray();
+                var columns = reader.GetColumnSchema().Select(c => new Column(c.DataType, c.NumericScale ?? 0)).ToArray();
                 ColMetadata(reader, columns);
                 long rows = 0;
                 for (; reader.Read(); rows++)
                 {
                     w.Write((byte)0xD1);
                     for (int i = 0; i < columns.Length; i++)
-                        Value(columns[i].Type, columns[i].Scale, reader.GetValue(i));
+                        Value(columns[i], reader.GetValue(i));
                 }
                 Done(done, 0x11, 0xC1, rows);
             } while (reader.NextResult());
@@ -200,37 +200,44 @@ class Tds
         Done(0xFE, status, 0, 0);
     }
 
-    static byte Kind(Type t) =>
-        t == typeof(bool) ? BitN : t == typeof(decimal) ? DecimalN : t == typeof(DateTime) ? DateTimeN
-        : t == typeof(double) || t == typeof(float) ? FltN
-        : t.IsPrimitive && t != typeof(char) ? IntN : NVarChar;
+    /// <summary>A result column: its TDS type, the length of its values and its scale, worked out once.</summary>
+    class Column
+    {
+        public readonly byte Kind, Size;
+        public readonly int Scale;
 
-    static byte Size(Type t) =>
-        t == typeof(long) || t == typeof(ulong) || t == typeof(uint) ? (byte)8 : (byte)4;
+        public Column(Type t, int scale)
+        {
+            Kind = t == typeof(bool) ? BitN : t == typeof(decimal) ? DecimalN : t == typeof(DateTime) ? DateTimeN
+                : t == typeof(double) || t == typeof(float) ? FltN : t.IsPrimitive && t != typeof(char) ? IntN : NVarChar;
+            Size = Kind == BitN ? (byte)1
+                : Kind == IntN && t != typeof(long) && t != typeof(ulong) && t != typeof(uint) ? (byte)4 : (byte)8;
+            Scale = scale;
+        }
+    }
 
-    void ColMetadata(MySqlDataReader reader, (Type Type, int Scale)[] columns)
+    void ColMetadata(MySqlDataReader reader, Column[] columns)
     {
         w.Write((byte)0x81); w.Write((ushort)columns.Length);
         for (int i = 0; i < columns.Length; i++)
         {
             w.Write(0); w.Write((ushort)1);    // user type; flags: nullable
-            byte kind = Kind(columns[i].Type);
-            w.Write(kind);
-            if (kind == NVarChar) { w.Write((ushort)8000); w.Write(Collation); }
-            else if (kind == DecimalN) w.Write([17, 38, (byte)columns[i].Scale]);
-            else w.Write(kind == IntN ? Size(columns[i].Type) : kind == BitN ? (byte)1 : (byte)8);
+            w.Write(columns[i].Kind);
+            if (columns[i].Kind == NVarChar) { w.Write((ushort)8000); w.Write(Collation); }
+            else if (columns[i].Kind == DecimalN) w.Write([17, 38, (byte)columns[i].Scale]);
+            else w.Write(columns[i].Size);
             BVarChar(reader.GetName(i));
         }
     }
 
-    void Value(Type type, int scale, object value)
+    void Value(Column column, object value)
     {
-        byte kind = Kind(type);
+        byte kind = column.Kind;
         if (value is DBNull)
         {
             if (kind == NVarChar) w.Write(ushort.MaxValue); else w.Write((byte)0);
         }
-        else if (kind == IntN && Size(type) == 4) { w.Write((byte)4); w.Write(Convert.ToInt32(value)); }
+        else if (kind == IntN && column.Size == 4) { w.Write((byte)4); w.Write(Convert.ToInt32(value)); }
         else if (kind == IntN) { w.Write((byte)8); w.Write(Convert.ToInt64(value)); }
         else if (kind == BitN) { w.Write((byte)1); w.Write((bool)value); }
         else if (kind == FltN) { w.Write((byte)8); w.Write(Convert.ToDouble(value)); }
@@ -244,7 +251,7 @@ class Tds
         else if (kind == DecimalN)
         {
             decimal number = Math.Abs((decimal)value);
-            for (int i = 0; i < scale; i++) number *= 10;
+            for (int i = 0; i < column.Scale; i++) number *= 10;
             var bits = decimal.GetBits(decimal.Truncate(number));
             w.Write((byte)17); w.Write((byte)((decimal)value < 0 ? 0 : 1));
             w.Write(bits[0]); w.Write(bits[1]); w.Write(bits[2]); w.Write(0);
