@@ -43,12 +43,9 @@ namespace Model.Catalog
         {
             try
             {
-                DataTable dt;
                 string[] ParamName = new string[] { "@CategoryId", "@OrderBy", "@PageIndex", "@PageSize" };
                 object[] ParamValue = new object[] { CategoryId, OrderBy, PageIndex, PageSize };
-                dt = DataAccess.GetData(ParamName, ParamValue, "GetProductByCategoryId");
-
-                return dt;
+                return DataAccess.GetData(ParamName, ParamValue, "GetProductByCategoryId");
             }
             catch (Exception)
             {
@@ -65,12 +62,9 @@ namespace Model.Catalog
         {
             try
             {
-                DataTable dt;
                 string[] ParamName = new string[] { "@ProductId" };
                 object[] ParamValue = new object[] { ProductId };
-                dt = DataAccess.GetData(ParamName, ParamValue, "GetProductDetailByProductID");
-
-                return dt;
+                return DataAccess.GetData(ParamName, ParamValue, "GetProductDetailByProductID");
             }
             catch (Exception)
             {
@@ -89,12 +83,9 @@ namespace Model.Catalog
         {
             try
             {
-                DataTable dt;
                 string[] ParamName = new string[] { "@ProductId", "@PageIndex", "@PageSize" };
                 object[] ParamValue = new object[] { ProductId, PageIndex, PageSize };
-                dt = DataAccess.GetData(ParamName, ParamValue, "GetReviewByProductId");
-
-                return dt;
+                return DataAccess.GetData(ParamName, ParamValue, "GetReviewByProductId");
             }
             catch (Exception)
             {
@@ -134,12 +125,9 @@ namespace Model.Catalog
         {
             try
             {
-                DataTable dt;
                 string[] ParamName = new string[] { "@ProductId" };
                 object[] ParamValue = new object[] { ProductId };
-                dt = DataAccess.GetData(ParamName, ParamValue, "GetProductsRelate");
-
-                return dt;
+                return DataAccess.GetData(ParamName, ParamValue, "GetProductsRelate");
             }
             catch (Exception)
             {
@@ -156,12 +144,9 @@ namespace Model.Catalog
         {
             try
             {
-                DataTable dt;
                 string[] ParamName = new string[] { "@ProductId" };
                 object[] ParamValue = new object[] { ProductId };
-                dt = DataAccess.GetData(ParamName, ParamValue, "GetCountReviewByProductId");
-
-                return dt;
+                return DataAccess.GetData(ParamName, ParamValue, "GetCountReviewByProductId");
             }
             catch (Exception)
             {
@@ -178,12 +163,9 @@ namespace Model.Catalog
         {
             try
             {
-                DataTable dt;
                 string[] ParamName = new string[] { "@CategoryId" };
                 object[] ParamValue = new object[] { CategoryId };
-                dt = DataAccess.GetData(ParamName, ParamValue, "GetCountProductsByCategoryId");
-
-                return dt;
+                return DataAccess.GetData(ParamName, ParamValue, "GetCountProductsByCategoryId");
             }
             catch (Exception)
             {
@@ -199,8 +181,7 @@ namespace Model.Catalog
         {
             try
             {
-                DataTable dt = DataAccess.GetData(null, null, "GetProductsBestSell");
-                return dt;
+                return DataAccess.GetData(null, null, "GetProductsBestSell");
             }
             catch (Exception)
             {
